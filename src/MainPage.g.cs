@@ -1,5 +1,5 @@
-// What Silverlight's build generates from MainPage.xaml (x:Class SilverlightApplication1.MainPage):
-// a field per x:Name; nothing generates it here, so it is written by hand.
+// What Silverlight's build generates from MainPage.xaml (x:Class SilverlightApplication1.MainPage);
+// nothing generates it here, so it is written by hand.
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,5 @@
-// Host example: plays the browser plug-in on the console. It creates App, raises Startup and runs the
-// dispatcher; each line of standard input is a click (expand PATH, collapse PATH or select PATH, PATH
-// such as Simpsons|Bart), and the screen is printed as text after each click and each timer tick.
-// End of input raises Exit and ends the program.
+// Host example: plays the browser plug-in on the console. Each line of standard input is a click; the
+// screen is printed as text after each click and each timer tick; end of input closes the application.
 using System;
 using System.Collections.Generic;
 using System.Linq;

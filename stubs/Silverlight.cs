@@ -1,6 +1,5 @@
-// Stand-in of the Silverlight runtime (the browser plug-in that hosts the application): only the
-// members that the application's files call or its XAML names. No renderer, no browser:
-// stubs/Host.cs plays the plug-in and prints the screen as text.
+// Stand-in of the Silverlight runtime (the browser plug-in): only the members that the application's
+// files call or its XAML names. No renderer, no browser: stubs/Host.cs prints the screen as text.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -88,7 +87,7 @@ namespace System.Windows
         public Dictionary<object, object> Resources { get; } = new Dictionary<object, object>();
         public FrameworkElement Parent { get; internal set; }
 
-        /// <summary>Sets each bound property from the data item, and again whenever the item changes.</summary>
+        /// <summary>Sets each bound property from the data item, and again when the item changes.</summary>
         public object DataContext
         {
             get => dataContext;
@@ -111,7 +110,6 @@ namespace System.Windows
             }
         }
 
-        /// <summary>Finds an element by its x:Name in the XAML that this component loaded.</summary>
         public object FindName(string name) => Names.TryGetValue(name, out object found) ? found : null;
     }
 
@@ -258,7 +256,7 @@ namespace System.Windows.Data
 
         public string Path { get; }
 
-        /// <summary>The value of the property that Path names on source, or null where it has none.</summary>
+        /// <summary>The value of the property that Path names, or null where source has none.</summary>
         internal object GetValue(object source) => source?.GetType().GetProperty(Path)?.GetValue(source);
     }
 }

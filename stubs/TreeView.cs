@@ -75,7 +75,7 @@ namespace Telerik.Windows.Controls
             }
         }
 
-        /// <summary>Matches the path's segments, level by level, against the data items' ToString(); null where one does not match.</summary>
+        /// <summary>Matches each segment, level by level, with a data item's ToString(); null where none does.</summary>
         public RadTreeViewItem GetItemByPath(string path, string separator)
         {
             TreeItemsControl level = this;
@@ -96,7 +96,7 @@ namespace Telerik.Windows.Controls
         bool isExpanded;
         bool isSelected;
 
-        /// <summary>The container of one data item: its header and children come from the tree's ItemTemplate.</summary>
+        /// <summary>Its header and children come from the tree's ItemTemplate.</summary>
         internal RadTreeViewItem(TreeItemsControl parent, object data)
         {
             Parent = parent;
@@ -113,7 +113,7 @@ namespace Telerik.Windows.Controls
         public FrameworkElement Header { get; }
         internal override RadTreeView Tree => tree;
 
-        /// <summary>Turning true raises ExpandedEvent from this item up to the page.</summary>
+        /// <summary>Turning true raises ExpandedEvent.</summary>
         public bool IsExpanded
         {
             get => isExpanded;
@@ -128,7 +128,7 @@ namespace Telerik.Windows.Controls
             }
         }
 
-        /// <summary>Turning true unselects the item selected before, then raises SelectedEvent from this item up to the page.</summary>
+        /// <summary>Turning true unselects the item selected before, then raises SelectedEvent.</summary>
         public bool IsSelected
         {
             get => isSelected;
