@@ -184,7 +184,7 @@ namespace System.Windows.Threading
             {
                 while (wait && posted.Count == 0 && (next == null || next.Due > DateTime.Now))
                 {
-                    Monitor.Wait(posted, next == null ? -1 : Math.Max(1, (int)(next.Due - DateTime.Now).TotalMilliseconds));
+                    Monitor.Wait(posted, next == null ? Timeout.Infinite : Math.Max(1, (int)(next.Due - DateTime.Now).TotalMilliseconds));
                 }
                 if (posted.Count > 0)
                 {
