@@ -11,13 +11,13 @@ using Xunit;
 // One application and one dispatcher at a time, as under the plug-in.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class AppTests
 {
     readonly RadTreeView tree;
     readonly ListBox log;
 
     // Starts the program as the host does: App, then Startup, which shows MainPage.
-    public JobTests()
+    public AppTests()
     {
         App app = new App();
         app.Start();
